@@ -182,6 +182,8 @@ public sealed class BarcodeForm : System.Windows.Forms.Form
 			{
 				if (MessageBox.Show(ResourceStrings.LocalizedText07(), ResourceStrings.LocalizedText02(), MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes)
 				{
+					// The grid is saved while its rows still stand index-aligned with the register.
+					SaveGridToData();
 					for (int i = 0; i < barcodeGrid.RowCount; i++)
 					{
 						if ((bool)barcodeGrid.Rows[i].DataGridView[0, i].Value)
@@ -192,11 +194,8 @@ public sealed class BarcodeForm : System.Windows.Forms.Form
 							barcodeManager.RemoveDetail(barcodeGrid.Rows[i].DataGridView[1, i].Value.ToString());
 						}
 					}
-					// Reconcile runs after all removals and before SaveGridToData; the grid still
-					// holds the old rows at that point, so the order of these calls matters for
-					// the index alignment in SaveGridToData.
+					// Reconcile runs after all removals; the grid is rebuilt from the register below.
 					barcodeManager.Reconcile();
-					SaveGridToData();
 					barcodeGrid.Columns.Clear();
 					barcodeGrid.Rows.Clear();
 					PopulateGrid();

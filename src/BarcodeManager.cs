@@ -273,14 +273,14 @@ public sealed class BarcodeManager
         }
     }
     /// <summary>
-    /// Despite the parameter name, the match is on Name, the same as FindByName.
+    /// The match is on Barcode, the same as the lookup window's.
     /// </summary>
     public BarcodeDataDetail FindById(string id)
     {
         try
         {
             return BarcodeData.BarcodeDataDetails
-            .Where(detail =>detail.Name==id).FirstOrDefault();
+            .Where(detail =>detail.Barcode==id).FirstOrDefault();
         }
         catch(Exception)
         {

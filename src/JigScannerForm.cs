@@ -68,6 +68,7 @@ public sealed class JigScannerForm : Form
             // below its initial layout.
             MinimumSize = new System.Drawing.Size(Width, Height);
             MaximizeBox = false;
+            CreateDirectory();
             tc400ResultWatcher = new FileSystemWatcher()
             {
                 Path = AppConfig.DirectoryPaths.BackupDirectory,
@@ -494,11 +495,11 @@ public sealed class JigScannerForm : Form
             //备份队列外的图片，删除结果文件
             foreach (string fullPath in lstTC400Result)
             {
-                if (Regex.IsMatch(fullPath, $@"^{Constant.RegexIsResultPictureFileName}$") && !lstCardProcessQueue.Any(file => GetFileNameWithoutExtension(file) == GetFileNameWithoutExtension(fullPath)))
+                if (Regex.IsMatch(Path.GetFileName(fullPath), $@"^{Constant.RegexIsResultPictureFileName}$") && !lstCardProcessQueue.Any(file => GetFileNameWithoutExtension(file) == GetFileNameWithoutExtension(fullPath)))
                 {
                     File.Move(fullPath, System.IO.Path.Combine(backupPath, Path.GetFileName(fullPath)));
                 }
-                else if (Regex.IsMatch(fullPath, $@"^{Constant.RegexIsResultXMLFileName}$"))
+                else if (Regex.IsMatch(Path.GetFileName(fullPath), $@"^{Constant.RegexIsResultXMLFileName}$"))
                 {
                     File.Delete(fullPath);
                 }

@@ -75,5 +75,11 @@ namespace JigLink.Model
         /// </summary>
         [XmlElement("Use")]
         public bool Use { get; set; }
+
+        /// <summary>
+        /// デジタル補正フラグ
+        /// </summary>
+        [XmlElement("NeedDigitalAdjust")]
+        public bool NeedDigitalAdjust { get; set; }
     }
 }
