@@ -60,7 +60,7 @@ public class ScreenTests
             about.Show();
             var grid = Find<DataGridView>(about, 102555272);
             Assert.Equal(new[] { "Item", "Value" }, grid.Columns.Cast<DataGridViewColumn>().Select(column => column.HeaderText));
-            Assert.Equal(new[] { "1.0.0.0", "JigLink", "JigScanner", "Copyright © JigLink" }, grid.Rows.Cast<DataGridViewRow>().Select(row => row.Cells[1].Value));
+            Assert.Equal(new[] { "1.0.0.0", "JigScanner", "JigScanner", "Copyright © 2026 JigScanner" }, grid.Rows.Cast<DataGridViewRow>().Select(row => row.Cells[1].Value));
             Assert.Equal("Close", Find<Button>(about, 102555296).Text);
         }
     }
