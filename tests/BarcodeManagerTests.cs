@@ -1,4 +1,6 @@
 using System.Collections.Generic;
+using System.IO;
+using System.Linq;
 using JigLink.Model;
 using Xunit;
 
@@ -20,5 +22,61 @@ public class BarcodeManagerTests
         Assert.Equal(2, manager.FindById("12345670").ID);
         Assert.Equal(1, manager.FindById("96385074").ID);
         Assert.Null(manager.FindById("JigB"));
+    }
+
+    [Fact]
+    public void TheRegisterFollowsTheDesignFilesAndKeepsItsRemarks()
+    {
+        string register = Path.Combine(AppConfig.DirectoryPaths.DataDirectory, AppConfig.DataFileName);
+        string registerBefore = File.Exists(register) ? File.ReadAllText(register) : null;
+        Directory.CreateDirectory(AppConfig.DirectoryPaths.DataDirectory);
+        File.Delete(register);
+        Directory.CreateDirectory(AppConfig.DirectoryPaths.JigDirectory);
+        // under the stand-in the search pattern finds only a file of that very name
+        string design = Path.Combine(AppConfig.DirectoryPaths.JigDirectory, AppConfig.FileSearchPattern);
+        File.WriteAllText(design, "<Jig><PictureRectangles /></Jig>");
+        try
+        {
+            var manager = new BarcodeManager();
+            manager.BarcodeData.BarcodeDataDetails.Add(new BarcodeDataDetail { ID = 99, Name = "NoDesign", Barcode = "96385074" });
+            manager.Reconcile();
+            var entry = Assert.Single(manager.BarcodeData.BarcodeDataDetails);
+            Assert.Equal(AppConfig.FileSearchPattern, entry.Name);
+            Assert.NotEqual(0, entry.ID);
+            Assert.NotNull(entry.Barcode);
+
+            entry.Remarks = "Left rack";
+            manager.Save();
+            Assert.Equal("Left rack", new BarcodeManager().BarcodeData.BarcodeDataDetails.Single().Remarks);
+        }
+        finally
+        {
+            File.Delete(design);
+            File.Delete(register);
+            if (registerBefore != null)
+            {
+                File.WriteAllText(register, registerBefore);
+            }
+        }
+    }
+
+    [Fact]
+    public void RemoveDetailTakesTheNamedEntryOut()
+    {
+        var manager = new BarcodeManager();
+        manager.BarcodeData = new BarcodeModel
+        {
+            BarcodeCount = 2,
+            BarcodeDataDetails = new List<BarcodeDataDetail>
+            {
+                new BarcodeDataDetail { ID = 1, Name = "JigA", Barcode = "96385074" },
+                new BarcodeDataDetail { ID = 2, Name = "JigB", Barcode = "12345670" },
+            }
+        };
+
+        manager.RemoveDetail("JigA");
+
+        Assert.Equal(new[] { "JigB" }, manager.BarcodeData.BarcodeDataDetails.Select(detail => detail.Name));
+        Assert.Equal(1, manager.BarcodeData.BarcodeCount);
     }
 }

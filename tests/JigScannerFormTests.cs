@@ -84,4 +84,29 @@ public class JigScannerFormTests
             Assert.True(File.Exists(Path.Combine(AppConfig.DirectoryPaths.TempDirectory, "2_0003_Api.xml")));
         }
     }
+
+    [Fact]
+    public void AResultFileRetiresTheCardWithItsKey()
+    {
+        using (var form = new JigScannerForm())
+        {
+            form.Show();
+            var queue = Field<List<string>>(form, "lstCardProcessQueue");
+            string card = WriteCard("0004", 1);
+            Call(form, "ProcessResultFile", card);
+            Assert.Equal(new[] { card }, queue);
+            Assert.True(Field<Label>(form, "labelNFCOn").Visible);
+
+            // another name, or a result with another key, leaves the queue as it is
+            Call(form, "ProcessResultFile", Path.Combine(Path.GetTempPath(), "Image_0005.xml"));
+            Call(form, "ProcessResultFile", Path.Combine(Path.GetTempPath(), "Result_0005.xml"));
+            Assert.Equal(new[] { card }, queue);
+
+            Call(form, "ProcessResultFile", Path.Combine(Path.GetTempPath(), "Result_0004.xml"));
+            Assert.False(File.Exists(card));
+            Assert.Empty(queue);
+            Assert.True(Field<Label>(form, "labelNFCOff").Visible);
+            Assert.False(Field<CheckBox>(form, "checkBoxNFC").Enabled);
+        }
+    }
 }
