@@ -257,7 +257,7 @@ public sealed class BarcodeManager
             // from reading the new list later.
             IEnumerable<BarcodeDataDetail> removedDetails = BarcodeData.BarcodeDataDetails.Except(BarcodeData.BarcodeDataDetails.Where(detail =>fileNames.Contains(detail.Name)).ToList());
             //다 지워 지기 전에 지워지는 바코드 리스트 구함.
-            BarcodeData.BarcodeDataDetails = BarcodeData.BarcodeDataDetails.Where(detail =>detail.Barcode!=null &&fileNames.Contains(detail.Name)).ToList();
+            BarcodeData.BarcodeDataDetails = BarcodeData.BarcodeDataDetails.Where(detail =>fileNames.Contains(detail.Name)).ToList();
             // The count is rebuilt from the list, undoing any drift from RemoveDetail.
             BarcodeData.BarcodeCount = BarcodeData.BarcodeDataDetails.Count();    //재 연산
             foreach(BarcodeDataDetail detail in removedDetails)

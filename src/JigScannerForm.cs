@@ -74,12 +74,15 @@ public sealed class JigScannerForm : Form
                 Path = AppConfig.DirectoryPaths.BackupDirectory,
                 Filter = AppConfig.FileSearchPattern,
                 IncludeSubdirectories = false,
+                // Events are raised on the window's thread, which alone touches the card queue.
+                SynchronizingObject = this,
             };
             tc400ResultWatcher.Created += TC400ResultWatcher_Created;
             tc400ResultWatcher.EnableRaisingEvents = true;
             // 500 ms window: scanner keystrokes arriving within it are gathered into one barcode,
             // which Timer_Tick then processes.
             timer = new Timer() { Interval = 500 };
+            timer.Tick += Timer_Tick;
         }
         catch (Exception exception)
         {
@@ -214,7 +217,6 @@ public sealed class JigScannerForm : Form
             // emptied again only by Timer_Tick or GeneratingCard.
             if (string.IsNullOrEmpty(barcodeData))
             {
-                timer.Tick += Timer_Tick;
                 timer.Start();
             }
             barcodeData += e.KeyChar.ToString();
@@ -597,6 +599,10 @@ public sealed class JigScannerForm : Form
         if (disposing && components != null)
         {
             components.Dispose();
+        }
+        if (disposing)
+        {
+            tc400ResultWatcher?.Dispose();
         }
         base.Dispose(disposing);
         disposed = true;

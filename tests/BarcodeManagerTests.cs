@@ -38,14 +38,19 @@ public class BarcodeManagerTests
         try
         {
             var manager = new BarcodeManager();
-            manager.BarcodeData.BarcodeDataDetails.Add(new BarcodeDataDetail { ID = 99, Name = "NoDesign", Barcode = "96385074" });
-            manager.Reconcile();
             var entry = Assert.Single(manager.BarcodeData.BarcodeDataDetails);
             Assert.Equal(AppConfig.FileSearchPattern, entry.Name);
             Assert.NotEqual(0, entry.ID);
             Assert.NotNull(entry.Barcode);
 
+            // an entry without a barcode keeps its place and remarks and is given one
+            entry.Barcode = null;
             entry.Remarks = "Left rack";
+            manager.BarcodeData.LastIssueBarcode = "0000001";
+            manager.BarcodeData.BarcodeDataDetails.Add(new BarcodeDataDetail { ID = 99, Name = "NoDesign", Barcode = "96385074" });
+            manager.Reconcile();
+            Assert.Same(entry, Assert.Single(manager.BarcodeData.BarcodeDataDetails));
+            Assert.NotNull(entry.Barcode);
             manager.Save();
             Assert.Equal("Left rack", new BarcodeManager().BarcodeData.BarcodeDataDetails.Single().Remarks);
         }

@@ -1,5 +1,9 @@
+using System.Collections.Generic;
+using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
+using JigLink.Model;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -62,6 +66,55 @@ public class ScreenTests
             Assert.Equal(new[] { "Item", "Value" }, grid.Columns.Cast<DataGridViewColumn>().Select(column => column.HeaderText));
             Assert.Equal(new[] { "1.0.0.0", "JigScanner", "JigScanner", "Copyright © 2026 JigScanner" }, grid.Rows.Cast<DataGridViewRow>().Select(row => row.Cells[1].Value));
             Assert.Equal("Close", Find<Button>(about, 102555296).Text);
+        }
+    }
+
+    [Fact]
+    public void DeleteKeepsTheRemarksOfTheRowsThatStay()
+    {
+        string register = Path.Combine(AppConfig.DirectoryPaths.DataDirectory, AppConfig.DataFileName);
+        string registerBefore = File.Exists(register) ? File.ReadAllText(register) : null;
+        Directory.CreateDirectory(AppConfig.DirectoryPaths.JigDirectory);
+        string design = Path.Combine(AppConfig.DirectoryPaths.JigDirectory, AppConfig.FileSearchPattern);
+        File.WriteAllText(design, "<Jig><PictureRectangles /></Jig>");
+        // answers the confirmation with Yes
+        var answer = new Timer { Interval = 200 };
+        answer.Tick += (sender, e) => Application.OpenForms.Cast<Form>().Last().DialogResult = DialogResult.Yes;
+        try
+        {
+            using (var form = new BarcodeForm())
+            {
+                form.Show();
+                var data = ((BarcodeManager)typeof(BarcodeForm).GetField("barcodeManager", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form)).BarcodeData;
+                data.BarcodeDataDetails = new List<BarcodeDataDetail>
+                {
+                    new BarcodeDataDetail { ID = 1, Name = "JigA", Barcode = "96385074", Remarks = string.Empty },
+                    new BarcodeDataDetail { ID = 2, Name = AppConfig.FileSearchPattern, Barcode = "12345670", Remarks = string.Empty },
+                };
+                var grid = Find<DataGridView>(form, 102554416);
+                grid.Columns.Clear();
+                typeof(BarcodeForm).GetMethod("PopulateGrid", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(form, null);
+                grid[0, 0].Value = true;
+                grid[3, 1].Value = "Left rack";
+
+                answer.Start();
+                Find<Button>(form, 102554506).PerformClick();
+                answer.Stop();
+                var entry = Assert.Single(data.BarcodeDataDetails);
+                Assert.Equal(AppConfig.FileSearchPattern, entry.Name);
+                Assert.Equal("Left rack", entry.Remarks);
+                Assert.Equal("Left rack", Assert.Single(grid.Rows.Cast<DataGridViewRow>()).Cells[3].Value);
+            }
+        }
+        finally
+        {
+            answer.Dispose();
+            File.Delete(design);
+            File.Delete(register);
+            if (registerBefore != null)
+            {
+                File.WriteAllText(register, registerBefore);
+            }
         }
     }
 
