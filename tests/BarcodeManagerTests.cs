@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
@@ -27,16 +28,10 @@ public class BarcodeManagerTests
     [Fact]
     public void TheRegisterFollowsTheDesignFilesAndKeepsItsRemarks()
     {
-        string register = Path.Combine(AppConfig.DirectoryPaths.DataDirectory, AppConfig.DataFileName);
-        string registerBefore = File.Exists(register) ? File.ReadAllText(register) : null;
-        Directory.CreateDirectory(AppConfig.DirectoryPaths.DataDirectory);
-        File.Delete(register);
-        Directory.CreateDirectory(AppConfig.DirectoryPaths.JigDirectory);
-        // under the stand-in the search pattern finds only a file of that very name
-        string design = Path.Combine(AppConfig.DirectoryPaths.JigDirectory, AppConfig.FileSearchPattern);
-        File.WriteAllText(design, "<Jig><PictureRectangles /></Jig>");
-        try
+        using (var files = new DesignFileAndRegister())
         {
+            Directory.CreateDirectory(AppConfig.DirectoryPaths.DataDirectory);
+            File.Delete(files.Register);
             var manager = new BarcodeManager();
             var entry = Assert.Single(manager.BarcodeData.BarcodeDataDetails);
             Assert.Equal(AppConfig.FileSearchPattern, entry.Name);
@@ -53,15 +48,6 @@ public class BarcodeManagerTests
             Assert.NotNull(entry.Barcode);
             manager.Save();
             Assert.Equal("Left rack", new BarcodeManager().BarcodeData.BarcodeDataDetails.Single().Remarks);
-        }
-        finally
-        {
-            File.Delete(design);
-            File.Delete(register);
-            if (registerBefore != null)
-            {
-                File.WriteAllText(register, registerBefore);
-            }
         }
     }
 
@@ -83,5 +69,33 @@ public class BarcodeManagerTests
 
         Assert.Equal(new[] { "JigB" }, manager.BarcodeData.BarcodeDataDetails.Select(detail => detail.Name));
         Assert.Equal(1, manager.BarcodeData.BarcodeCount);
+    }
+}
+
+/// <summary>
+/// Writes the one design file that the stand-in's search pattern finds (a file of that very name);
+/// on dispose deletes it and puts the register file back as it was.
+/// </summary>
+sealed class DesignFileAndRegister : IDisposable
+{
+    public readonly string Register = Path.Combine(AppConfig.DirectoryPaths.DataDirectory, AppConfig.DataFileName);
+    readonly string design = Path.Combine(AppConfig.DirectoryPaths.JigDirectory, AppConfig.FileSearchPattern);
+    readonly string registerBefore;
+
+    public DesignFileAndRegister()
+    {
+        registerBefore = File.Exists(Register) ? File.ReadAllText(Register) : null;
+        Directory.CreateDirectory(AppConfig.DirectoryPaths.JigDirectory);
+        File.WriteAllText(design, "<Jig><PictureRectangles /></Jig>");
+    }
+
+    public void Dispose()
+    {
+        File.Delete(design);
+        File.Delete(Register);
+        if (registerBefore != null)
+        {
+            File.WriteAllText(Register, registerBefore);
+        }
     }
 }

@@ -7,14 +7,14 @@ using Xunit;
 
 public class JigScannerFormTests
 {
-    static object Call(JigScannerForm form, string method, params object[] arguments)
+    internal static object Call(Form form, string method, params object[] arguments)
     {
-        return typeof(JigScannerForm).GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(form, arguments);
+        return form.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(form, arguments);
     }
 
-    static T Field<T>(JigScannerForm form, string field)
+    internal static T Field<T>(Form form, string field)
     {
-        return (T)typeof(JigScannerForm).GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form);
+        return (T)form.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form);
     }
 
     static string WriteCard(string key, int offsetsPerPicture)

@@ -1,7 +1,5 @@
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using JigLink.Model;
 using Xunit;
@@ -72,20 +70,15 @@ public class ScreenTests
     [Fact]
     public void DeleteKeepsTheRemarksOfTheRowsThatStay()
     {
-        string register = Path.Combine(AppConfig.DirectoryPaths.DataDirectory, AppConfig.DataFileName);
-        string registerBefore = File.Exists(register) ? File.ReadAllText(register) : null;
-        Directory.CreateDirectory(AppConfig.DirectoryPaths.JigDirectory);
-        string design = Path.Combine(AppConfig.DirectoryPaths.JigDirectory, AppConfig.FileSearchPattern);
-        File.WriteAllText(design, "<Jig><PictureRectangles /></Jig>");
-        // answers the confirmation with Yes
-        var answer = new Timer { Interval = 200 };
-        answer.Tick += (sender, e) => Application.OpenForms.Cast<Form>().Last().DialogResult = DialogResult.Yes;
-        try
+        using (new DesignFileAndRegister())
+        using (var answer = new Timer { Interval = 200 })
         {
+            // answers the confirmation with Yes
+            answer.Tick += (sender, e) => Application.OpenForms.Cast<Form>().Last().DialogResult = DialogResult.Yes;
             using (var form = new BarcodeForm())
             {
                 form.Show();
-                var data = ((BarcodeManager)typeof(BarcodeForm).GetField("barcodeManager", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form)).BarcodeData;
+                var data = JigScannerFormTests.Field<BarcodeManager>(form, "barcodeManager").BarcodeData;
                 data.BarcodeDataDetails = new List<BarcodeDataDetail>
                 {
                     new BarcodeDataDetail { ID = 1, Name = "JigA", Barcode = "96385074", Remarks = string.Empty },
@@ -93,7 +86,7 @@ public class ScreenTests
                 };
                 var grid = Find<DataGridView>(form, 102554416);
                 grid.Columns.Clear();
-                typeof(BarcodeForm).GetMethod("PopulateGrid", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(form, null);
+                JigScannerFormTests.Call(form, "PopulateGrid");
                 grid[0, 0].Value = true;
                 grid[3, 1].Value = "Left rack";
 
@@ -104,16 +97,6 @@ public class ScreenTests
                 Assert.Equal(AppConfig.FileSearchPattern, entry.Name);
                 Assert.Equal("Left rack", entry.Remarks);
                 Assert.Equal("Left rack", Assert.Single(grid.Rows.Cast<DataGridViewRow>()).Cells[3].Value);
-            }
-        }
-        finally
-        {
-            answer.Dispose();
-            File.Delete(design);
-            File.Delete(register);
-            if (registerBefore != null)
-            {
-                File.WriteAllText(register, registerBefore);
             }
         }
     }
