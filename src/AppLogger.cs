@@ -90,13 +90,13 @@ sealed class AppLogger
                 // catch, so nothing is written.
                 switch (level)
                 {
-                    case LogLevel2.INFO:
+                    case LogLevel2.Info:
                         logEvent = new LogEventInfo(LogLevel.Info, _logger.Logger.Name, WriteLogMsg);
                         break;
-                    case LogLevel2.WARNING:
+                    case LogLevel2.Warning:
                         logEvent = new LogEventInfo(LogLevel.Warn, _logger.Logger.Name, WriteLogMsg);
                         break;
-                    case LogLevel2.ERROR:
+                    case LogLevel2.Error:
                         logEvent = new LogEventInfo(LogLevel.Error, _logger.Logger.Name, WriteLogMsg);
                         break;
                 }

@@ -109,7 +109,7 @@ public sealed class BarcodeLookupForm : Form
         }
         catch (Exception ex)
         {
-            AppLogger.GetInstance().WriteLevel(LogLevel2.ERROR, StringDecoder.GetString(102551736), StringDecoder.GetString(102552601),
+            AppLogger.GetInstance().WriteLevel(LogLevel2.Error, StringDecoder.GetString(102551736), StringDecoder.GetString(102552601),
                 string.Format(StringDecoder.GetString(102555159), ex.GetType(), ex.Message));
             return;
         }
@@ -180,7 +180,7 @@ public sealed class BarcodeLookupForm : Form
         }
         catch (Exception ex)
         {
-            AppLogger.GetInstance().WriteLevel(LogLevel2.ERROR, StringDecoder.GetString(102551736), StringDecoder.GetString(102554912),
+            AppLogger.GetInstance().WriteLevel(LogLevel2.Error, StringDecoder.GetString(102551736), StringDecoder.GetString(102554912),
                 string.Format(StringDecoder.GetString(102555159), ex.GetType(), ex.Message));
         }
     }

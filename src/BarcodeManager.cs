@@ -41,7 +41,7 @@ public sealed class BarcodeManager
         }
         catch(Exception ex)
         {
-            AppLogger.GetInstance().WriteLevel(LogLevel2._error,StringDecoder.GetString(102555255),StringDecoder.GetString(102555255),
+            AppLogger.GetInstance().WriteLevel(LogLevel2.Error,StringDecoder.GetString(102555255),StringDecoder.GetString(102555255),
             string.Format(StringDecoder.GetString(102555159),ex.GetType(),ex.Message));
         }
     }
@@ -65,9 +65,9 @@ public sealed class BarcodeManager
         }
         catch(Exception ex)
         {
-            AppLogger.GetInstance().WriteLevel(LogLevel2._error,StringDecoder.GetString(102555255),StringDecoder.GetString(102555188),
+            AppLogger.GetInstance().WriteLevel(LogLevel2.Error,StringDecoder.GetString(102555255),StringDecoder.GetString(102555188),
             StringDecoder.GetString(102555169));
-            AppLogger.GetInstance().WriteLevel(LogLevel2._error,StringDecoder.GetString(102555255),StringDecoder.GetString(102555188),
+            AppLogger.GetInstance().WriteLevel(LogLevel2.Error,StringDecoder.GetString(102555255),StringDecoder.GetString(102555188),
             string.Format(StringDecoder.GetString(102555159),ex.GetType(),ex.Message));
         }
     }
@@ -117,9 +117,9 @@ public sealed class BarcodeManager
         }
         catch(Exception ex)
         {
-            AppLogger.GetInstance().WriteLevel(LogLevel2._error,StringDecoder.GetString(102555255),StringDecoder.GetString(102555586),
+            AppLogger.GetInstance().WriteLevel(LogLevel2.Error,StringDecoder.GetString(102555255),StringDecoder.GetString(102555586),
             StringDecoder.GetString(102555598));
-            AppLogger.GetInstance().WriteLevel(LogLevel2._error,StringDecoder.GetString(102555255),StringDecoder.GetString(102555586),
+            AppLogger.GetInstance().WriteLevel(LogLevel2.Error,StringDecoder.GetString(102555255),StringDecoder.GetString(102555586),
             string.Format(StringDecoder.GetString(102555159),ex.GetType(),ex.Message));
         }
     }
@@ -162,7 +162,7 @@ public sealed class BarcodeManager
         }
         catch(Exception ex)
         {
-            AppLogger.GetInstance().WriteLevel(LogLevel2._error,StringDecoder.GetString(102555255),StringDecoder.GetString(102555549),
+            AppLogger.GetInstance().WriteLevel(LogLevel2.Error,StringDecoder.GetString(102555255),StringDecoder.GetString(102555549),
             string.Format(StringDecoder.GetString(102555159),ex.GetType(),ex.Message));
         }
     }
@@ -190,7 +190,7 @@ public sealed class BarcodeManager
         }
         catch(Exception ex)
         {
-            AppLogger.GetInstance().WriteLevel(LogLevel2._error,StringDecoder.GetString(102555255),StringDecoder.GetString(102555527),
+            AppLogger.GetInstance().WriteLevel(LogLevel2.Error,StringDecoder.GetString(102555255),StringDecoder.GetString(102555527),
             string.Format(StringDecoder.GetString(102555159),ex.GetType(),ex.Message));
         }
     }
@@ -217,7 +217,7 @@ public sealed class BarcodeManager
         }
         catch(Exception ex)
         {
-            AppLogger.GetInstance().WriteLevel(LogLevel2._error,StringDecoder.GetString(102555255),StringDecoder.GetString(102555579),
+            AppLogger.GetInstance().WriteLevel(LogLevel2.Error,StringDecoder.GetString(102555255),StringDecoder.GetString(102555579),
             string.Format(StringDecoder.GetString(102555159),ex.GetType(),ex.Message));
             return string.Empty;
         }
@@ -235,14 +235,14 @@ public sealed class BarcodeManager
                 //대상장비 폴더내 바코드 이미지 삭제
                 File.Delete(Path.Combine(AppConfig.DirectoryPaths.JigDirectory,detail.Name+AppConfig.FileExtensions.FileExtension));
                 BarcodeData.BarcodeCount--;
-                AppLogger.GetInstance().WriteLevel(LogLevel2._info,StringDecoder.GetString(102555255),StringDecoder.GetString(102555567),
+                AppLogger.GetInstance().WriteLevel(LogLevel2.Info,StringDecoder.GetString(102555255),StringDecoder.GetString(102555567),
                 string.Format(StringDecoder.GetString(102555482),
                 detail.ID,detail.Name,detail.Barcode,detail.Remarks));
             }
         }
         catch(Exception ex)
         {
-            AppLogger.GetInstance().WriteLevel(LogLevel2._error,StringDecoder.GetString(102555255),StringDecoder.GetString(102555567),
+            AppLogger.GetInstance().WriteLevel(LogLevel2.Error,StringDecoder.GetString(102555255),StringDecoder.GetString(102555567),
             string.Format(StringDecoder.GetString(102555159),ex.GetType(),ex.Message));
         }
     }
@@ -262,13 +262,13 @@ public sealed class BarcodeManager
             BarcodeData.BarcodeCount = BarcodeData.BarcodeDataDetails.Count();    //재 연산
             foreach(BarcodeDataDetail detail in removedDetails)
             {
-                AppLogger.GetInstance().WriteLevel(LogLevel2._note,StringDecoder.GetString(102555255),StringDecoder.GetString(102555405),
+                AppLogger.GetInstance().WriteLevel(LogLevel2.Info,StringDecoder.GetString(102555255),StringDecoder.GetString(102555405),
                 StringDecoder.GetString(102555437)+detail.Name+AppConfig.FileExtensions.FileExtension);
             }
         }
         catch(Exception ex)
         {
-            AppLogger.GetInstance().WriteLevel(LogLevel2._error,StringDecoder.GetString(102555255),StringDecoder.GetString(102555405),
+            AppLogger.GetInstance().WriteLevel(LogLevel2.Error,StringDecoder.GetString(102555255),StringDecoder.GetString(102555405),
             string.Format(StringDecoder.GetString(102555159),ex.GetType(),ex.Message));
         }
     }
@@ -284,7 +284,7 @@ public sealed class BarcodeManager
         }
         catch(Exception)
         {
-            AppLogger.GetInstance().WriteLevel(LogLevel2._error,StringDecoder.GetString(102555255),StringDecoder.GetString(102554874),
+            AppLogger.GetInstance().WriteLevel(LogLevel2.Error,StringDecoder.GetString(102555255),StringDecoder.GetString(102554874),
             StringDecoder.GetString(102554768)+id);
             return null;
         }
@@ -298,7 +298,7 @@ public sealed class BarcodeManager
         }
         catch(Exception)
         {
-            AppLogger.GetInstance().WriteLevel(LogLevel2._error,StringDecoder.GetString(102555255),StringDecoder.GetString(102554813),
+            AppLogger.GetInstance().WriteLevel(LogLevel2.Error,StringDecoder.GetString(102555255),StringDecoder.GetString(102554813),
             StringDecoder.GetString(102554798)+name);
             return null;
         }

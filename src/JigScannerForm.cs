@@ -109,7 +109,7 @@ public sealed class JigScannerForm : Form
                 //等待WinSCP下载图片大小不为0
                 if (fileInfo.Length != 0)
                 {
-                    AppLogger.GetInstance().WriteLevel(LogLevel2.Information, Name, Constant.FileSystemEvent, LogContent.WinSCPCreatedOne + fileName);
+                    AppLogger.GetInstance().WriteLevel(LogLevel2.Info, Name, Constant.FileSystemEvent, LogContent.WinSCPCreatedOne + fileName);
                 }
                 else
                 {
@@ -118,7 +118,7 @@ public sealed class JigScannerForm : Form
             }
             else if (Regex.IsMatch(fileName, $@"^{Constant.RegexIsResultXMLFileName}$"))
             {
-                AppLogger.GetInstance().WriteLevel(LogLevel2.Information, Name, Constant.FileSystemEvent, StringDecoder.GetString(102553357) + fileName);
+                AppLogger.GetInstance().WriteLevel(LogLevel2.Info, Name, Constant.FileSystemEvent, StringDecoder.GetString(102553357) + fileName);
                 string code = GetFileNameWithoutExtension(fullPath);
                 // Pictures and result XMLs are paired by the key from GetFileNameWithoutExtension,
                 // not by full name. If several queued files share a key, only the first match is
@@ -129,7 +129,7 @@ public sealed class JigScannerForm : Form
                     string filePath = lstCardProcessQueue[index];
                     File.Delete(lstCardProcessQueue[index]);
                     lstCardProcessQueue.RemoveAt(index);
-                    AppLogger.GetInstance().WriteLevel(LogLevel2.Information, Name, Constant.FileSystemEvent, LogContent.DeleteOne + filePath);
+                    AppLogger.GetInstance().WriteLevel(LogLevel2.Info, Name, Constant.FileSystemEvent, LogContent.DeleteOne + filePath);
                     if (lstCardProcessQueue.Count == 0)
                     {
                         Invoke(new Action(ChangeForm2CardProcessGoingStatus));
@@ -311,7 +311,7 @@ public sealed class JigScannerForm : Form
             targetModel = jigModelLoader.LoadModel(System.IO.Path.Combine(AppConfig.DirectoryPaths.JigDirectory, dataSourceName + AppConfig.FileExtensions.FileExtension));
             if (targetModel != null)
             {
-                AppLogger.GetInstance().WriteLevel(LogLevel2.Information, Name, LogContent.StartProcessQueue, LogContent.StartProcess + Path.GetFileName(lstCardProcessQueue.First()) + LogContent.CorrespondingCardInfo + targetModel.FileName + AppConfig.FileExtensions.FileExtension);
+                AppLogger.GetInstance().WriteLevel(LogLevel2.Info, Name, LogContent.StartProcessQueue, LogContent.StartProcess + Path.GetFileName(lstCardProcessQueue.First()) + LogContent.CorrespondingCardInfo + targetModel.FileName + AppConfig.FileExtensions.FileExtension);
                 XmlNode root = apiContext.SelectSingleNode(Constant.ApiContext);
                 int picNum = root.SelectNodes(Constant.ApiPicture).Count;
                 xmlNodeList = root.SelectNodes(Constant.PicOffset);
@@ -332,7 +332,7 @@ public sealed class JigScannerForm : Form
                     }
                     string newFileName = $"{GetFileNameWithoutExtension(lstCardProcessQueue.First())}{Constant.ApiFileSuffix}";
                     apiContext.Save(Path.Combine(AppConfig.DirectoryPaths.TempDirectory, newFileName));
-                    AppLogger.GetInstance().WriteLevel(LogLevel2.Information, Name, LogContent.StartProcessQueue, LogContent.SaveCardWithDateCorrect + newFileName);
+                    AppLogger.GetInstance().WriteLevel(LogLevel2.Info, Name, LogContent.StartProcessQueue, LogContent.SaveCardWithDateCorrect + newFileName);
                 }
                 else
                 {
@@ -381,7 +381,7 @@ public sealed class JigScannerForm : Form
         {
             using (File.Create(Path.Combine(AppConfig.DirectoryPaths.TempDirectory, $"{infoCode}_{GetFileNameWithoutExtension(lstCardProcessQueue.First())}{Constant.ApiFileSuffix}")))
             {
-                AppLogger.GetInstance().WriteLevel(LogLevel2.Information, Name, LogContent.CreateOneInfoCode, string.Format(LogContent.InfoCode, infoCode));
+                AppLogger.GetInstance().WriteLevel(LogLevel2.Info, Name, LogContent.CreateOneInfoCode, string.Format(LogContent.InfoCode, infoCode));
             }
         }
         catch (Exception)
