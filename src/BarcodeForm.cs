@@ -44,7 +44,7 @@ public sealed class BarcodeForm : System.Windows.Forms.Form
 		base.MinimumSize = new Size(base.Width, base.Height);
 		maxCountLabel.Text += 100.ToString();
 		ComboBox.ObjectCollection items = sizeComboBox.Items;
-		object[] items2 = new string[3] { ResourceStrings.LocalizedText04(), ResourceStrings.LocalizedText05(), ResourceStrings.LocalizedText24() };
+		object[] items2 = new string[3] { ResourceStrings.LargeSize(), ResourceStrings.MediumSize(), ResourceStrings.SmallSize() };
 		items.AddRange(items2);
 		// Index 1 is the medium size, which ExportButton_Click leaves unscaled.
 		sizeComboBox.SelectedIndex = 1;
@@ -118,19 +118,19 @@ public sealed class BarcodeForm : System.Windows.Forms.Form
 								AppLogger.GetInstance().WriteLevel(LogLevel2.Info, StringDecoder.GetString(102555021), StringDecoder.GetString(102555069), StringDecoder.GetString(102554965) + text + StringDecoder.GetString(102555005) + path);
 							}
 						}
-						MessageBox.Show(string.Format(ResourceStrings.LocalizedText09(), num), ResourceStrings.LocalizedText02(), MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+						MessageBox.Show(string.Format(ResourceStrings.ExportDone(), num), ResourceStrings.InformationCaption(), MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
 					}
 				}
 			}
 			else
 			{
-				MessageBox.Show(ResourceStrings.LocalizedText10(), ResourceStrings.LocalizedText03(), MessageBoxButtons.OK, MessageBoxIcon.Hand);
+				MessageBox.Show(ResourceStrings.NothingTicked(), ResourceStrings.ErrorCaption(), MessageBoxButtons.OK, MessageBoxIcon.Hand);
 			}
 		}
 		catch (Exception ex)
 		{
 			AppLogger.GetInstance().WriteLevel(LogLevel2.Error, StringDecoder.GetString(102555021), StringDecoder.GetString(102555069), string.Format(StringDecoder.GetString(102555159), ex.GetType(), ex.Message));
-			MessageBox.Show(ResourceStrings.LocalizedText08(), ResourceStrings.LocalizedText03(), MessageBoxButtons.OK, MessageBoxIcon.Hand);
+			MessageBox.Show(ResourceStrings.ExportFailed(), ResourceStrings.ErrorCaption(), MessageBoxButtons.OK, MessageBoxIcon.Hand);
 		}
 	}
 
@@ -180,7 +180,7 @@ public sealed class BarcodeForm : System.Windows.Forms.Form
 		{
 			if (HasCheckedRows())
 			{
-				if (MessageBox.Show(ResourceStrings.LocalizedText07(), ResourceStrings.LocalizedText02(), MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes)
+				if (MessageBox.Show(ResourceStrings.ConfirmDeleteTicked(), ResourceStrings.InformationCaption(), MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes)
 				{
 					// The grid is saved while its rows still stand index-aligned with the register.
 					SaveGridToData();
@@ -203,7 +203,7 @@ public sealed class BarcodeForm : System.Windows.Forms.Form
 			}
 			else
 			{
-				MessageBox.Show(ResourceStrings.LocalizedText10(), ResourceStrings.LocalizedText03(), MessageBoxButtons.OK, MessageBoxIcon.Hand);
+				MessageBox.Show(ResourceStrings.NothingTicked(), ResourceStrings.ErrorCaption(), MessageBoxButtons.OK, MessageBoxIcon.Hand);
 			}
 		}
 		catch (Exception ex)
@@ -291,15 +291,15 @@ public sealed class BarcodeForm : System.Windows.Forms.Form
 			using (DataGridViewCheckBoxColumn dataGridViewColumn = new DataGridViewCheckBoxColumn
 			{
 				Name = StringDecoder.GetString(102554279),
-				HeaderText = ResourceStrings.LocalizedText23(),
+				HeaderText = ResourceStrings.SelectHeader(),
 				Width = 50
 			})
 			{
 				barcodeGrid.Columns.Add(dataGridViewColumn);
 			}
-			barcodeGrid.Columns.Add(StringDecoder.GetString(102554194), ResourceStrings.LocalizedText20());
-			barcodeGrid.Columns.Add(StringDecoder.GetString(102554207), ResourceStrings.LocalizedText01());
-			barcodeGrid.Columns.Add(StringDecoder.GetString(102554189), ResourceStrings.LocalizedText22());
+			barcodeGrid.Columns.Add(StringDecoder.GetString(102554194), ResourceStrings.NameHeader());
+			barcodeGrid.Columns.Add(StringDecoder.GetString(102554207), ResourceStrings.BarcodeHeader());
+			barcodeGrid.Columns.Add(StringDecoder.GetString(102554189), ResourceStrings.RemarksHeader());
 			barcodeGrid.Columns[StringDecoder.GetString(102554279)].MinimumWidth = 50;
 			barcodeGrid.Columns[StringDecoder.GetString(102554194)].MinimumWidth = 100;
 			barcodeGrid.Columns[StringDecoder.GetString(102554207)].MinimumWidth = 100;
@@ -326,7 +326,7 @@ public sealed class BarcodeForm : System.Windows.Forms.Form
 			if (barcodeManager.BarcodeData.BarcodeCount > 100)
 			{
 				countLabel.ForeColor = Color.Red;
-				MessageBox.Show(string.Format(ResourceStrings.LocalizedText11(), 100), ResourceStrings.LocalizedText26(), MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+				MessageBox.Show(string.Format(ResourceStrings.TooManyBarcodes(), 100), ResourceStrings.WarningCaption(), MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
 				AppLogger.GetInstance().WriteLevel(LogLevel2.Info, StringDecoder.GetString(102555021), StringDecoder.GetString(102554235), string.Format(StringDecoder.GetString(102554129), 100, barcodeManager.BarcodeData.BarcodeCount));
 			}
 		}

@@ -80,7 +80,7 @@ public sealed class BarcodeLookupForm : Form
             if (!barcodeManager.TryGenerateBarcode(Scanstring))
             {
                 // バーコード読取結果の非表示項目を表示
-                ScanResultMsgLbl.Text = ResourceStrings.LocalizedText18();
+                ScanResultMsgLbl.Text = ResourceStrings.ScannedBarcodeInvalid();
                 ScanResultMsgLbl.Visible = true;
                 BarcodeTitleLbl.Visible = false;
                 BarcodeDialogBtn.Enabled = false;
@@ -88,7 +88,7 @@ public sealed class BarcodeLookupForm : Form
             else if (data is null)
             {
                 // Valid format but not in the registered list.
-                ScanResultMsgLbl.Text = string.Format(ResourceStrings.LocalizedText17(), Scanstring);
+                ScanResultMsgLbl.Text = string.Format(ResourceStrings.ScannedBarcodeNotRegistered(), Scanstring);
                 ScanResultMsgLbl.Visible = true;
                 BarcodeTitleLbl.Visible = false;
                 BarcodeDialogBtn.Enabled = false;
@@ -100,7 +100,7 @@ public sealed class BarcodeLookupForm : Form
                 // changes.
                 ScanTbx.Text = Scanstring;
                 // バーコード読取OKの非表示項目を表示
-                BarcodeTitleLbl.Text = ResourceStrings.LocalizedText19();
+                BarcodeTitleLbl.Text = ResourceStrings.BarcodeRegistered();
                 DispBarcodeText(data);
                 BarcodeTitleLbl.Visible = true;
                 ScanResultMsgLbl.Visible = false;
@@ -167,7 +167,7 @@ public sealed class BarcodeLookupForm : Form
         try
         {
 
-            if (MessageBox.Show(ResourceStrings.LocalizedText16(), ResourceStrings.LocalizedText02(), MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes)
+            if (MessageBox.Show(ResourceStrings.ConfirmDeleteBarcode(), ResourceStrings.InformationCaption(), MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes)
             {
                 // BarcodeNoLbl holds the entry's Name (set in DispBarcodeText), so removal is
                 // keyed on Name.

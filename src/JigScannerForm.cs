@@ -254,16 +254,16 @@ public sealed class JigScannerForm : Form
             // first.
             if (!barcodeManager.TryGenerateBarcode(barcodeData))
             {
-                MessageBox.Show(ResourceStrings.LocalizedText14(), ResourceStrings.LocalizedText03(), MessageBoxButtons.OK, MessageBoxIcon.Error);
+                MessageBox.Show(ResourceStrings.InvalidBarcode(), ResourceStrings.ErrorCaption(), MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
             else if (targetModel == null)
             {
-                MessageBox.Show(ResourceStrings.LocalizedText13(), ResourceStrings.LocalizedText03(), MessageBoxButtons.OK, MessageBoxIcon.Error);
+                MessageBox.Show(ResourceStrings.BarcodeNotRegistered(), ResourceStrings.ErrorCaption(), MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
             else
             {
                 DealInstrumentResult(targetModel.Name);
-                MessageBox.Show(string.Format(ResourceStrings.LocalizedText15(), targetModel.Name, targetModel.Barcode, targetModel.Remarks), ResourceStrings.LocalizedText02(), MessageBoxButtons.OK, MessageBoxIcon.Information);
+                MessageBox.Show(string.Format(ResourceStrings.CardWritten(), targetModel.Name, targetModel.Barcode, targetModel.Remarks), ResourceStrings.InformationCaption(), MessageBoxButtons.OK, MessageBoxIcon.Information);
                 textBoxNFCReader.Text = barcodeData;
                 if (lstCardProcessQueue.Count == 0)
                 {
@@ -470,7 +470,7 @@ public sealed class JigScannerForm : Form
             // picture has been queued.
             if (!labelNFCOn.Visible)
             {
-                MessageBox.Show(ResourceStrings.LocalizedText12(), ResourceStrings.LocalizedText03(), MessageBoxButtons.OK, MessageBoxIcon.Error);
+                MessageBox.Show(ResourceStrings.NoCardWaiting(), ResourceStrings.ErrorCaption(), MessageBoxButtons.OK, MessageBoxIcon.Error);
                 barcodeData = string.Empty;
             }
             else

@@ -40,9 +40,9 @@ public sealed class ResourceStrings
         return resourceMan;
     }
     ///<summary>
-    /// Looks up a localized string similar to 프로그램 버전.
+    /// Looks up a localized string similar to Barcode.
     /// </summary>
-    public static string LocalizedText01()
+    public static string BarcodeHeader()
     {
         // Each accessor reads its resource through the shared manager using whatever culture
         // SetCulture last set.
@@ -50,161 +50,161 @@ public sealed class ResourceStrings
         global::ResourceStrings.GetResourceManager().GetString(StringDecoder.GetString(102554207),resourceCulture);
     }
     /// <summary>
-    /// Looks up a localized string similar to 예.
+    /// Looks up a localized string similar to Information.
     /// </summary>
-    public static string LocalizedText02()
+    public static string InformationCaption()
     {
         return
         global::ResourceStrings.GetResourceManager().GetString(StringDecoder.GetString(102553643),resourceCulture);
     }
     /// <summary>
-    /// Looks up a localized string similar to 이동.
+    /// Looks up a localized string similar to Error.
     /// </summary>
-    public static string LocalizedText03()
+    public static string ErrorCaption()
     {
         return
         global::ResourceStrings.GetResourceManager().GetString(StringDecoder.GetString(102554073),resourceCulture);
     }
     /// <summary>
-    /// Looks up a localized string similar to 아니오.
+    /// Looks up a localized string similar to Large.
     /// </summary>
-    public static string LocalizedText04()
+    public static string LargeSize()
     {
         return
         global::ResourceStrings.GetResourceManager().GetString(StringDecoder.GetString(102554053),resourceCulture);
     }
     /// <summary>
-    /// Looks up a localized string similar to 지그리스트.
+    /// Looks up a localized string similar to Medium.
     /// </summary>
-    public static string LocalizedText05()
+    public static string MediumSize()
     {
         return
         global::ResourceStrings.GetResourceManager().GetString(StringDecoder.GetString(102554097),resourceCulture);
     }
     /// <summary>
-    /// Looks up a localized string similar to 이미 실행중입니다!.
+    /// Looks up a localized string similar to The program is already running..
     /// </summary>
-    public static string LocalizedText06()
+    public static string AlreadyRunning()
     {
         return
         global::ResourceStrings.GetResourceManager().GetString(StringDecoder.GetString(102554108),resourceCulture);
     }
     /// <summary>
-    /// Looks up a localized string similar to 백업.
+    /// Looks up a localized string similar to Delete the ticked barcodes?.
     /// </summary>
-    public static string LocalizedText07()
+    public static string ConfirmDeleteTicked()
     {
         return
         global::ResourceStrings.GetResourceManager().GetString(StringDecoder.GetString(102553987),resourceCulture);
     }
     /// <summary>
-    /// Looks up a localized string similar to 마스터로그.
+    /// Looks up a localized string similar to The barcode images could not be exported..
     /// </summary>
-    public static string LocalizedText08()
+    public static string ExportFailed()
     {
         return
         global::ResourceStrings.GetResourceManager().GetString(StringDecoder.GetString(102554025),resourceCulture);
     }
     /// <summary>
-    /// Looks up a localized string similar to 주의.
+    /// Looks up a localized string similar to {0} barcode images were exported..
     /// </summary>
-    public static string LocalizedText09()
+    public static string ExportDone()
     {
         return
         global::ResourceStrings.GetResourceManager().GetString(StringDecoder.GetString(102553933),resourceCulture);
     }
     /// <summary>
-    /// Looks up a localized string similar to 브라우저에서 지그를 선택하세요..
+    /// Looks up a localized string similar to No barcode is ticked..
     /// </summary>
-    public static string LocalizedText10()
+    public static string NothingTicked()
     {
         return
         global::ResourceStrings.GetResourceManager().GetString(StringDecoder.GetString(102553872),resourceCulture);
     }
     /// <summary>
-    /// Looks up a localized string similar to 지그가 지정되지 않았습니다..
+    /// Looks up a localized string similar to More than {0} barcodes are registered. Barcodes past the first {0} have no barcode and their remarks cannot be edited..
     /// </summary>
-    public static string LocalizedText11()
+    public static string TooManyBarcodes()
     {
         return
         global::ResourceStrings.GetResourceManager().GetString(StringDecoder.GetString(102553908),resourceCulture);
     }
     /// <summary>
-    /// Looks up a localized string similar to 이동하시겠습니까?.
+    /// Looks up a localized string similar to No picture card is waiting. Scan again when the instrument has sent one..
     /// </summary>
-    public static string LocalizedText12()
+    public static string NoCardWaiting()
     {
         return
         global::ResourceStrings.GetResourceManager().GetString(StringDecoder.GetString(102553307),resourceCulture);
     }
     /// <summary>
-    /// Looks up a localized string similar to 확인 요망.
+    /// Looks up a localized string similar to This barcode is not registered..
     /// </summary>
-    public static string LocalizedText13()
+    public static string BarcodeNotRegistered()
     {
         return
         global::ResourceStrings.GetResourceManager().GetString(StringDecoder.GetString(102553340),resourceCulture);
     }
     /// <summary>
-    /// Looks up a localized string similar to 백업하시겠습니까?.
+    /// Looks up a localized string similar to This is not a valid EAN-8 barcode..
     /// </summary>
-    public static string LocalizedText14()
+    public static string InvalidBarcode()
     {
         return
         global::ResourceStrings.GetResourceManager().GetString(StringDecoder.GetString(102553242),resourceCulture);
     }
     /// <summary>
-    /// Looks up a localized string similar to 백업 요망.
+    /// Looks up a localized string similar to The card was written for jig {0}..
     /// </summary>
-    public static string LocalizedText15()
+    public static string CardWritten()
     {
         return
         global::ResourceStrings.GetResourceManager().GetString(StringDecoder.GetString(102553275),resourceCulture);
     }
     /// <summary>
-    /// Looks up a localized string similar to 마스터로그를 닫으시겠습니까?.
+    /// Looks up a localized string similar to Delete this barcode?.
     /// </summary>
-    public static string LocalizedText16()
+    public static string ConfirmDeleteBarcode()
     {
         return
         global::ResourceStrings.GetResourceManager().GetString(StringDecoder.GetString(102553176),resourceCulture);
     }
     /// <summary>
-    /// Looks up a localized string similar to 로그 닫기.
+    /// Looks up a localized string similar to Barcode {0} is not registered..
     /// </summary>
-    public static string LocalizedText17()
+    public static string ScannedBarcodeNotRegistered()
     {
         return
         global::ResourceStrings.GetResourceManager().GetString(StringDecoder.GetString(102553185),resourceCulture);
     }
     /// <summary>
-    /// Looks up a localized string similar to 조회하시겠습니까?.
+    /// Looks up a localized string similar to This is not a valid EAN-8 barcode..
     /// </summary>
-    public static string LocalizedText18()
+    public static string ScannedBarcodeInvalid()
     {
         return
         global::ResourceStrings.GetResourceManager().GetString(StringDecoder.GetString(102553089),resourceCulture);
     }
     /// <summary>
-    /// Looks up a localized string similar to 조회시작.
+    /// Looks up a localized string similar to This barcode is registered:.
     /// </summary>
-    public static string LocalizedText19()
+    public static string BarcodeRegistered()
     {
         return
         global::ResourceStrings.GetResourceManager().GetString(StringDecoder.GetString(102553120),resourceCulture);
     }
     /// <summary>
-    /// Looks up a localized string similar to 지그폴더.
+    /// Looks up a localized string similar to Name.
     /// </summary>
-    public static string LocalizedText20()
+    public static string NameHeader()
     {
         return
         global::ResourceStrings.GetResourceManager().GetString(StringDecoder.GetString(102554194),resourceCulture);
     }
     /// <summary>
-    /// Looks up a localized string similar to 항목.
+    /// Looks up a localized string similar to Item.
     /// </summary>
-    public static string LocalizedText21()
+    public static string ItemHeader()
     {
         // This key is the same value used as a grid column name in the about box, so renaming the
         // resource breaks that lookup.
@@ -212,42 +212,42 @@ public sealed class ResourceStrings
         global::ResourceStrings.GetResourceManager().GetString(StringDecoder.GetString(102555349),resourceCulture);
     }
     /// <summary>
-    /// Looks up a localized string similar to 결과폴더.
+    /// Looks up a localized string similar to Remarks.
     /// </summary>
-    public static string LocalizedText22()
+    public static string RemarksHeader()
     {
         return
         global::ResourceStrings.GetResourceManager().GetString(StringDecoder.GetString(102554189),resourceCulture);
     }
     /// <summary>
-    /// Looks up a localized string similar to 배포폴더.
+    /// Looks up a localized string similar to Select.
     /// </summary>
-    public static string LocalizedText23()
+    public static string SelectHeader()
     {
         return
         global::ResourceStrings.GetResourceManager().GetString(StringDecoder.GetString(102554279),resourceCulture);
     }
     /// <summary>
-    /// Looks up a localized string similar to 일시.
+    /// Looks up a localized string similar to Small.
     /// </summary>
-    public static string LocalizedText24()
+    public static string SmallSize()
     {
         return
         global::ResourceStrings.GetResourceManager().GetString(StringDecoder.GetString(102553539),resourceCulture);
     }
     /// <summary>
-    /// Looks up a localized string similar to 내역.
+    /// Looks up a localized string similar to Value.
     /// </summary>
-    public static string LocalizedText25()
+    public static string ValueHeader()
     {
         // Also reused as the second about box column name; keep the two in step.
         return
         global::ResourceStrings.GetResourceManager().GetString(StringDecoder.GetString(102555330),resourceCulture);
     }
     /// <summary>
-    /// Looks up a localized string similar to 정보.
+    /// Looks up a localized string similar to Warning.
     /// </summary>
-    public static string LocalizedText26()
+    public static string WarningCaption()
     {
         return
         global::ResourceStrings.GetResourceManager().GetString(StringDecoder.GetString(102553551),resourceCulture);

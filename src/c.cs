@@ -34,8 +34,8 @@ public sealed class AboutForm : Form
         this.MinimumSize=new System.Drawing.Size(this.Width,this.Height);
         MaximizeBox=false;
         MinimizeBox=false;
-        dataGridView.Columns.Add(StringDecoder.GetString(102555349),ResourceStrings.LocalizedText21());
-        dataGridView.Columns.Add(StringDecoder.GetString(102555330),ResourceStrings.LocalizedText25());
+        dataGridView.Columns.Add(StringDecoder.GetString(102555349),ResourceStrings.ItemHeader());
+        dataGridView.Columns.Add(StringDecoder.GetString(102555330),ResourceStrings.ValueHeader());
         // Columns are looked up by the same name they were added under, so both calls must use the
         // same decoded key.
         dataGridView.Columns[StringDecoder.GetString(102555349)].MinimumWidth=50;
@@ -141,7 +141,7 @@ static class Program
             }
             else
             {
-                System.Windows.Forms.MessageBox.Show(ResourceStrings.LocalizedText06(),ResourceStrings.LocalizedText26(),
+                System.Windows.Forms.MessageBox.Show(ResourceStrings.AlreadyRunning(),ResourceStrings.WarningCaption(),
                 MessageBoxButtons.OK,MessageBoxIcon.Exclamation);
             }
         }
