@@ -95,7 +95,7 @@ public sealed class BarcodeForm : System.Windows.Forms.Form
 							barcodeWriter.Options.Width = (int)((double)barcodeWriter.Options.Width * 0.8);
 							break;
 						}
-						int num = 0;
+						int exportedCount = 0;
 						for (int i = 0; i < barcodeGrid.RowCount; i++)
 						{
 							// Column 0 is the tick, column 1 the name, column 2 the barcode value,
@@ -105,8 +105,8 @@ public sealed class BarcodeForm : System.Windows.Forms.Form
 							{
 								continue;
 							}
-							string text = barcodeGrid.Rows[i].DataGridView[2, i].Value.ToString();
-							using (Bitmap bitmap = barcodeWriter.Write(text))
+							string barcode = barcodeGrid.Rows[i].DataGridView[2, i].Value.ToString();
+							using (Bitmap bitmap = barcodeWriter.Write(barcode))
 							{
 								bitmap.SetResolution(150f, 150f);
 								// Only the directory of the chosen file is used; each image is
@@ -114,11 +114,11 @@ public sealed class BarcodeForm : System.Windows.Forms.Form
 								// overwritten.
 								string path = Path.Combine(Path.GetDirectoryName(openFileDialog.FileName), barcodeGrid.Rows[i].DataGridView[1, i].Value.ToString() + AppConfig.FileExtensions.BackupExtension);
 								bitmap.Save(path, System.Drawing.Imaging.ImageFormat.Jpeg);
-								num++;
-								AppLogger.GetInstance().WriteLevel(LogLevel2.Info, StringDecoder.GetString(102555021), StringDecoder.GetString(102555069), StringDecoder.GetString(102554965) + text + StringDecoder.GetString(102555005) + path);
+								exportedCount++;
+								AppLogger.GetInstance().WriteLevel(LogLevel2.Info, StringDecoder.GetString(102555021), StringDecoder.GetString(102555069), StringDecoder.GetString(102554965) + barcode + StringDecoder.GetString(102555005) + path);
 							}
 						}
-						MessageBox.Show(string.Format(ResourceStrings.ExportDone(), num), ResourceStrings.InformationCaption(), MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+						MessageBox.Show(string.Format(ResourceStrings.ExportDone(), exportedCount), ResourceStrings.InformationCaption(), MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
 					}
 				}
 			}

@@ -14,7 +14,7 @@ public sealed class BarcodeLookupForm : Form
     private System.Windows.Forms.Label ScanLbl;
     private System.Windows.Forms.Button ScanTbxBtn;
     private System.Windows.Forms.TextBox ScanTbx;
-    private System.Windows.Forms.Button BarcodeDialogBtn;
+    private System.Windows.Forms.Button BarcodeDeleteBtn;
     private System.Windows.Forms.Label ScanResultMsgLbl;
     private System.Windows.Forms.Label BarcodeTitleLbl;
     private System.Windows.Forms.CheckBox UseScannerChk;
@@ -38,9 +38,9 @@ public sealed class BarcodeLookupForm : Form
     /// <summary>
     /// 入力された文字が、数値のみ受け付ける
     /// </summary>
-    /// <paramname="sender"></param>
-    /// <paramname="e"></param>
-    private void NumTbx_KeyPress(object sender, KeyPressEventArgs e)
+    /// <param name="sender"></param>
+    /// <param name="e"></param>
+    private void ScanTbx_KeyPress(object sender, KeyPressEventArgs e)
     {
         //数字とBackspace以外の入力を無効にする
         if ((e.KeyChar < '0' || '9' < e.KeyChar) && e.KeyChar != '\b')
@@ -52,9 +52,9 @@ public sealed class BarcodeLookupForm : Form
     /// <summary>
     /// 入力イベント
     /// </summary>
-    /// <paramname="sender"></param>
-    /// <paramname="e"></param>
-    private void ScanTbx_TextChanged(object sender, EventArgs e)
+    /// <param name="sender"></param>
+    /// <param name="e"></param>
+    private void ScanTbxBtn_Click(object sender, EventArgs e)
     {
         Scanstring = ScanTbx.Text;
         ScanTbxProcess();
@@ -83,7 +83,7 @@ public sealed class BarcodeLookupForm : Form
                 ScanResultMsgLbl.Text = ResourceStrings.ScannedBarcodeInvalid();
                 ScanResultMsgLbl.Visible = true;
                 BarcodeTitleLbl.Visible = false;
-                BarcodeDialogBtn.Enabled = false;
+                BarcodeDeleteBtn.Enabled = false;
             }
             else if (data is null)
             {
@@ -91,7 +91,7 @@ public sealed class BarcodeLookupForm : Form
                 ScanResultMsgLbl.Text = string.Format(ResourceStrings.ScannedBarcodeNotRegistered(), Scanstring);
                 ScanResultMsgLbl.Visible = true;
                 BarcodeTitleLbl.Visible = false;
-                BarcodeDialogBtn.Enabled = false;
+                BarcodeDeleteBtn.Enabled = false;
             }
             else
             {
@@ -104,7 +104,7 @@ public sealed class BarcodeLookupForm : Form
                 DispBarcodeText(data);
                 BarcodeTitleLbl.Visible = true;
                 ScanResultMsgLbl.Visible = false;
-                BarcodeDialogBtn.Enabled = true;
+                BarcodeDeleteBtn.Enabled = true;
             }
         }
         catch (Exception ex)
@@ -124,9 +124,9 @@ public sealed class BarcodeLookupForm : Form
     /// <summary>
     /// 入力イベント
     /// </summary>
-    /// <paramname="sender"></param>
-    /// <paramname="e"></param>
-    private void ScanTbx_KeyPress(object sender, KeyPressEventArgs e)
+    /// <param name="sender"></param>
+    /// <param name="e"></param>
+    private void BarcodeLookupForm_KeyPress(object sender, KeyPressEventArgs e)
     {
         //自動読取なしのとき
         if (!UseScannerChk.Checked)
@@ -148,8 +148,8 @@ public sealed class BarcodeLookupForm : Form
     /// <summary>
     /// チェックあり変更イベント
     /// </summary>
-    /// <paramname="sender"></param>
-    /// <paramname="e"></param>
+    /// <param name="sender"></param>
+    /// <param name="e"></param>
     private void UseScannerChk_CheckedChanged(object sender, EventArgs e)
     {
         // With the box checked, manual typing is enabled and key capture above is skipped.
@@ -160,9 +160,9 @@ public sealed class BarcodeLookupForm : Form
     /// <summary>
     /// 削除
     /// </summary>
-    /// <paramname="sender"></param>
-    /// <paramname="e"></param>
-    private void BarcodeDialogBtn_Click(object sender, EventArgs e)
+    /// <param name="sender"></param>
+    /// <param name="e"></param>
+    private void BarcodeDeleteBtn_Click(object sender, EventArgs e)
     {
         try
         {
@@ -172,7 +172,7 @@ public sealed class BarcodeLookupForm : Form
                 // BarcodeNoLbl holds the entry's Name (set in DispBarcodeText), so removal is
                 // keyed on Name.
                 barcodeManager.RemoveDetail(BarcodeNoLbl.Text);
-                BarcodeDialogBtn.Enabled = false;
+                BarcodeDeleteBtn.Enabled = false;
                 BarcodeTitleLbl.Visible = false;
                 // 表示項目を初期化
                 ClearVisibleOfDisp();
@@ -188,8 +188,8 @@ public sealed class BarcodeLookupForm : Form
     /// <summary>
     /// 終了時の保存処理
     /// </summary>
-    /// <paramname="sender"></param>
-    /// <paramname="e"></param>
+    /// <param name="sender"></param>
+    /// <param name="e"></param>
     private void BarcodeLookupForm_FormClosing(object sender, FormClosingEventArgs e)
     {
         // Deletions are only persisted here; closing is the single save point.
@@ -260,7 +260,7 @@ public sealed class BarcodeLookupForm : Form
         this.ScanLbl = new System.Windows.Forms.Label();
         this.ScanTbxBtn = new System.Windows.Forms.Button();
         this.ScanTbx = new System.Windows.Forms.TextBox();
-        this.BarcodeDialogBtn = new System.Windows.Forms.Button();
+        this.BarcodeDeleteBtn = new System.Windows.Forms.Button();
         this.ScanResultMsgLbl = new System.Windows.Forms.Label();
         this.BarcodeTitleLbl = new System.Windows.Forms.Label();
         this.UseScannerChk = new System.Windows.Forms.CheckBox();
@@ -283,16 +283,16 @@ public sealed class BarcodeLookupForm : Form
         resources.ApplyResources(this.ScanTbxBtn, StringDecoder.GetString(102554608));
         this.ScanTbxBtn.Name = StringDecoder.GetString(102554608);
         this.ScanTbxBtn.UseVisualStyleBackColor = true;
-        this.ScanTbxBtn.Click += new System.EventHandler(this.ScanTbx_TextChanged);
+        this.ScanTbxBtn.Click += new System.EventHandler(this.ScanTbxBtn_Click);
 
         resources.ApplyResources(this.ScanTbx, StringDecoder.GetString(102552417));
         this.ScanTbx.Name = StringDecoder.GetString(102552417);
-        this.ScanTbx.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.NumTbx_KeyPress);
+        this.ScanTbx.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.ScanTbx_KeyPress);
 
-        resources.ApplyResources(this.BarcodeDialogBtn, StringDecoder.GetString(102554506));
-        this.BarcodeDialogBtn.Name = StringDecoder.GetString(102554506);
-        this.BarcodeDialogBtn.UseVisualStyleBackColor = true;
-        this.BarcodeDialogBtn.Click += new System.EventHandler(this.BarcodeDialogBtn_Click);
+        resources.ApplyResources(this.BarcodeDeleteBtn, StringDecoder.GetString(102554506));
+        this.BarcodeDeleteBtn.Name = StringDecoder.GetString(102554506);
+        this.BarcodeDeleteBtn.UseVisualStyleBackColor = true;
+        this.BarcodeDeleteBtn.Click += new System.EventHandler(this.BarcodeDeleteBtn_Click);
 
         resources.ApplyResources(this.ScanResultMsgLbl, StringDecoder.GetString(102551622));
         this.ScanResultMsgLbl.Name = StringDecoder.GetString(102551622);
@@ -343,13 +343,13 @@ public sealed class BarcodeLookupForm : Form
         this.Controls.Add(this.ScanGrp);
         this.Controls.Add(this.BarcodeTitleLbl);
         this.Controls.Add(this.ScanResultMsgLbl);
-        this.Controls.Add(this.BarcodeDialogBtn);
+        this.Controls.Add(this.BarcodeDeleteBtn);
         this.Controls.Add(this.TitleLbl);
         this.KeyPreview = true;
         this.Name = StringDecoder.GetString(102551736);
         this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.BarcodeLookupForm_FormClosing);
         this.Load += new System.EventHandler(this.BarcodeLookupForm_Load);
-        this.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.ScanTbx_KeyPress);
+        this.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.BarcodeLookupForm_KeyPress);
         this.ScanGrp.ResumeLayout(false);
         this.ScanGrp.PerformLayout();
         this.ResumeLayout(false);

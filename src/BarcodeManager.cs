@@ -275,17 +275,17 @@ public sealed class BarcodeManager
     /// <summary>
     /// The match is on Barcode, the same as the lookup window's.
     /// </summary>
-    public BarcodeDataDetail FindById(string id)
+    public BarcodeDataDetail FindByBarcode(string barcode)
     {
         try
         {
             return BarcodeData.BarcodeDataDetails
-            .Where(detail =>detail.Barcode==id).FirstOrDefault();
+            .Where(detail =>detail.Barcode==barcode).FirstOrDefault();
         }
         catch(Exception)
         {
             AppLogger.GetInstance().WriteLevel(LogLevel2.Error,StringDecoder.GetString(102555255),StringDecoder.GetString(102554874),
-            StringDecoder.GetString(102554768)+id);
+            StringDecoder.GetString(102554768)+barcode);
             return null;
         }
     }

@@ -119,11 +119,11 @@ public sealed class JigScannerForm : Form
             else if (Regex.IsMatch(fileName, $@"^{Constant.RegexIsResultXMLFileName}$"))
             {
                 AppLogger.GetInstance().WriteLevel(LogLevel2.Info, Name, Constant.FileSystemEvent, StringDecoder.GetString(102553357) + fileName);
-                string code = GetFileNameWithoutExtension(fullPath);
-                // Pictures and result XMLs are paired by the key from GetFileNameWithoutExtension,
+                string code = GetPairingKey(fullPath);
+                // Pictures and result XMLs are paired by the key from GetPairingKey,
                 // not by full name. If several queued files share a key, only the first match is
                 // removed.
-                int index = lstCardProcessQueue.FindIndex(file => GetFileNameWithoutExtension(file) == code);
+                int index = lstCardProcessQueue.FindIndex(file => GetPairingKey(file) == code);
                 if (index != -1)
                 {
                     string filePath = lstCardProcessQueue[index];
@@ -206,7 +206,7 @@ public sealed class JigScannerForm : Form
     /// <summary>
     /// 窗体事件,键盘事件扫码输入
     /// </summary>
-    private void TextBoxNFCReader_KeyPressEvent(object sender, KeyPressEventArgs e)
+    private void JigScannerForm_KeyPress(object sender, KeyPressEventArgs e)
     {
         //扫码枪重新聚焦
         ActiveControl = textBoxNFCReader;
@@ -249,7 +249,7 @@ public sealed class JigScannerForm : Form
         try
         {
             barcodeManager = new BarcodeManager();
-            BarcodeDataDetail targetModel = barcodeManager.FindById(barcodeData);
+            BarcodeDataDetail targetModel = barcodeManager.FindByBarcode(barcodeData);
             // A generation failure is reported before a missing design, even though the lookup ran
             // first.
             if (!barcodeManager.TryGenerateBarcode(barcodeData))
@@ -330,7 +330,7 @@ public sealed class JigScannerForm : Form
                         xmlNodeList[picIndex].SelectSingleNode(Constant.ApiZeroPointW).InnerText = (targetModel.FirstOriginW + lstJigPictureRectangle[index].OffsetW).ToString(Constant.MillimeterFormat);
                         xmlNodeList[picIndex].SelectSingleNode(Constant.ApiZeroPointH).InnerText = (targetModel.FirstOriginH + lstJigPictureRectangle[index].OffsetH).ToString(Constant.MillimeterFormat);
                     }
-                    string newFileName = $"{GetFileNameWithoutExtension(lstCardProcessQueue.First())}{Constant.ApiFileSuffix}";
+                    string newFileName = $"{GetPairingKey(lstCardProcessQueue.First())}{Constant.ApiFileSuffix}";
                     apiContext.Save(Path.Combine(AppConfig.DirectoryPaths.TempDirectory, newFileName));
                     AppLogger.GetInstance().WriteLevel(LogLevel2.Info, Name, LogContent.StartProcessQueue, LogContent.SaveCardWithDateCorrect + newFileName);
                 }
@@ -379,7 +379,7 @@ public sealed class JigScannerForm : Form
     {
         try
         {
-            using (File.Create(Path.Combine(AppConfig.DirectoryPaths.TempDirectory, $"{infoCode}_{GetFileNameWithoutExtension(lstCardProcessQueue.First())}{Constant.ApiFileSuffix}")))
+            using (File.Create(Path.Combine(AppConfig.DirectoryPaths.TempDirectory, $"{infoCode}_{GetPairingKey(lstCardProcessQueue.First())}{Constant.ApiFileSuffix}")))
             {
                 AppLogger.GetInstance().WriteLevel(LogLevel2.Info, Name, LogContent.CreateOneInfoCode, string.Format(LogContent.InfoCode, infoCode));
             }
@@ -497,7 +497,7 @@ public sealed class JigScannerForm : Form
             //备份队列外的图片，删除结果文件
             foreach (string fullPath in lstTC400Result)
             {
-                if (Regex.IsMatch(Path.GetFileName(fullPath), $@"^{Constant.RegexIsResultPictureFileName}$") && !lstCardProcessQueue.Any(file => GetFileNameWithoutExtension(file) == GetFileNameWithoutExtension(fullPath)))
+                if (Regex.IsMatch(Path.GetFileName(fullPath), $@"^{Constant.RegexIsResultPictureFileName}$") && !lstCardProcessQueue.Any(file => GetPairingKey(file) == GetPairingKey(fullPath)))
                 {
                     File.Move(fullPath, System.IO.Path.Combine(backupPath, Path.GetFileName(fullPath)));
                 }
@@ -521,12 +521,12 @@ public sealed class JigScannerForm : Form
         try
         {
             string backupPath = System.IO.Path.Combine(AppConfig.DirectoryPaths.ResourcesTempDirectory, DateTime.Now.ToString(Constant.BeijingTimeFormat));
-            string[] finishhedCards = Directory.GetFiles(AppConfig.DirectoryPaths.TempDirectory, AppConfig.FileSearchPattern);
+            string[] finishedCards = Directory.GetFiles(AppConfig.DirectoryPaths.TempDirectory, AppConfig.FileSearchPattern);
             if (!Directory.Exists(backupPath))
             {
                 Directory.CreateDirectory(backupPath);
             }
-            foreach (string card in finishhedCards)
+            foreach (string card in finishedCards)
             {
                 File.Move(card, Path.Combine(backupPath, Path.GetFileName(card)));
             }
@@ -580,7 +580,7 @@ public sealed class JigScannerForm : Form
     /// </summary>
     /// <param name="fileName">处理文件名称</param>
     /// <returns>拆分后的第二段</returns>
-    private string GetFileNameWithoutExtension(string fileName)
+    private string GetPairingKey(string fileName)
     {
         return Regex.Split(Path.GetFileNameWithoutExtension(fileName), Constant.BorderPoint)[1];
     }
@@ -696,7 +696,7 @@ public sealed class JigScannerForm : Form
         Name = "JigScannerForm";
         FormClosed += FormMainClosed;
         Shown += JigScannerForm_Shown;
-        KeyPress += TextBoxNFCReader_KeyPressEvent;
+        KeyPress += JigScannerForm_KeyPress;
         groupBoxNFC.ResumeLayout(false);
         groupBoxNFC.PerformLayout();
         menuStripMain.ResumeLayout(false);

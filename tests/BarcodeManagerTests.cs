@@ -8,7 +8,7 @@ using Xunit;
 public class BarcodeManagerTests
 {
     [Fact]
-    public void FindByIdFindsAnEntryByItsBarcodeAndNotByItsName()
+    public void FindByBarcodeFindsAnEntryByItsBarcodeAndNotByItsName()
     {
         var manager = new BarcodeManager();
         manager.BarcodeData = new BarcodeModel
@@ -20,9 +20,9 @@ public class BarcodeManagerTests
             }
         };
 
-        Assert.Equal(2, manager.FindById("12345670").ID);
-        Assert.Equal(1, manager.FindById("96385074").ID);
-        Assert.Null(manager.FindById("JigB"));
+        Assert.Equal(2, manager.FindByBarcode("12345670").ID);
+        Assert.Equal(1, manager.FindByBarcode("96385074").ID);
+        Assert.Null(manager.FindByBarcode("JigB"));
     }
 
     [Fact]

@@ -38,7 +38,7 @@ public class JigScannerFormTests
         }
         using (var form = new JigScannerForm())
         {
-            Call(form, "TextBoxNFCReader_KeyPressEvent", form, new KeyPressEventArgs('1'));
+            Call(form, "JigScannerForm_KeyPress", form, new KeyPressEventArgs('1'));
             var timer = Field<Timer>(form, "timer");
             Assert.True(timer.Enabled);
             timer.Stop();
