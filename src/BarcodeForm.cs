@@ -43,9 +43,7 @@ public sealed class BarcodeForm : System.Windows.Forms.Form
 		// The designer size becomes the minimum, so the form can grow but not shrink.
 		base.MinimumSize = new Size(base.Width, base.Height);
 		maxCountLabel.Text += 100.ToString();
-		ComboBox.ObjectCollection items = sizeComboBox.Items;
-		object[] items2 = new string[3] { ResourceStrings.LargeSize(), ResourceStrings.MediumSize(), ResourceStrings.SmallSize() };
-		items.AddRange(items2);
+		sizeComboBox.Items.AddRange(new object[] { ResourceStrings.LargeSize(), ResourceStrings.MediumSize(), ResourceStrings.SmallSize() });
 		// Index 1 is the medium size, which ExportButton_Click leaves unscaled.
 		sizeComboBox.SelectedIndex = 1;
 		barcodeManager = new BarcodeManager();
@@ -91,8 +89,8 @@ public sealed class BarcodeForm : System.Windows.Forms.Form
 						case 2:
 							// Small size is 80% of medium, truncated toward zero: 135 x 220
 							// becomes 108 x 176.
-							barcodeWriter.Options.Height = (int)((double)barcodeWriter.Options.Height * 0.8);
-							barcodeWriter.Options.Width = (int)((double)barcodeWriter.Options.Width * 0.8);
+							barcodeWriter.Options.Height = (int)(barcodeWriter.Options.Height * 0.8);
+							barcodeWriter.Options.Width = (int)(barcodeWriter.Options.Width * 0.8);
 							break;
 						}
 						int exportedCount = 0;
@@ -101,18 +99,18 @@ public sealed class BarcodeForm : System.Windows.Forms.Form
 							// Column 0 is the tick, column 1 the name, column 2 the barcode value,
 							// column 3 the remarks; rows without a barcode value are skipped and
 							// not counted.
-							if (!(bool)barcodeGrid.Rows[i].DataGridView[0, i].Value || barcodeGrid.Rows[i].DataGridView[2, i].Value == null)
+							if (!(bool)barcodeGrid[0, i].Value || barcodeGrid[2, i].Value == null)
 							{
 								continue;
 							}
-							string barcode = barcodeGrid.Rows[i].DataGridView[2, i].Value.ToString();
+							string barcode = barcodeGrid[2, i].Value.ToString();
 							using (Bitmap bitmap = barcodeWriter.Write(barcode))
 							{
 								bitmap.SetResolution(150f, 150f);
 								// Only the directory of the chosen file is used; each image is
 								// named after its entry and an existing file of the same name is
 								// overwritten.
-								string path = Path.Combine(Path.GetDirectoryName(openFileDialog.FileName), barcodeGrid.Rows[i].DataGridView[1, i].Value.ToString() + AppConfig.FileExtensions.BackupExtension);
+								string path = Path.Combine(Path.GetDirectoryName(openFileDialog.FileName), barcodeGrid[1, i].Value.ToString() + AppConfig.FileExtensions.BackupExtension);
 								bitmap.Save(path, System.Drawing.Imaging.ImageFormat.Jpeg);
 								exportedCount++;
 								AppLogger.GetInstance().WriteLevel(LogLevel2.Info, StringDecoder.GetString(102555021), StringDecoder.GetString(102555069), StringDecoder.GetString(102554965) + barcode + StringDecoder.GetString(102555005) + path);
@@ -186,12 +184,12 @@ public sealed class BarcodeForm : System.Windows.Forms.Form
 					SaveGridToData();
 					for (int i = 0; i < barcodeGrid.RowCount; i++)
 					{
-						if ((bool)barcodeGrid.Rows[i].DataGridView[0, i].Value)
+						if ((bool)barcodeGrid[0, i].Value)
 						{
 							// The tick is cleared before removal so the saved Check state of
 							// surviving rows stays correct.
-							barcodeGrid.Rows[i].DataGridView[0, i].Value = false;
-							barcodeManager.RemoveDetail(barcodeGrid.Rows[i].DataGridView[1, i].Value.ToString());
+							barcodeGrid[0, i].Value = false;
+							barcodeManager.RemoveDetail(barcodeGrid[1, i].Value.ToString());
 						}
 					}
 					// Reconcile runs after all removals; the grid is rebuilt from the register below.
@@ -218,7 +216,7 @@ public sealed class BarcodeForm : System.Windows.Forms.Form
 		{
 			for (int i = 0; i < barcodeGrid.RowCount; i++)
 			{
-				barcodeGrid.Rows[i].DataGridView[0, i].Value = selectAllCheckBox.Checked;
+				barcodeGrid[0, i].Value = selectAllCheckBox.Checked;
 			}
 		}
 		catch (Exception ex)
@@ -237,7 +235,7 @@ public sealed class BarcodeForm : System.Windows.Forms.Form
 		{
 			for (int i = 0; i < barcodeGrid.RowCount; i++)
 			{
-				if ((bool)barcodeGrid.Rows[i].DataGridView[0, i].Value)
+				if ((bool)barcodeGrid[0, i].Value)
 				{
 					return true;
 				}
@@ -342,7 +340,7 @@ public sealed class BarcodeForm : System.Windows.Forms.Form
 		{
 			for (int i = 0; i < barcodeGrid.RowCount; i++)
 			{
-				barcodeGrid.Rows[i].DataGridView[0, i].Value = false;
+				barcodeGrid[0, i].Value = false;
 			}
 		}
 		catch (Exception ex)

@@ -127,7 +127,7 @@ public sealed class JigScannerForm : Form
                 if (index != -1)
                 {
                     string filePath = lstCardProcessQueue[index];
-                    File.Delete(lstCardProcessQueue[index]);
+                    File.Delete(filePath);
                     lstCardProcessQueue.RemoveAt(index);
                     AppLogger.GetInstance().WriteLevel(LogLevel2.Info, Name, Constant.FileSystemEvent, LogContent.DeleteOne + filePath);
                     if (lstCardProcessQueue.Count == 0)

@@ -41,29 +41,21 @@ public sealed class AboutForm : Form
         dataGridView.Columns[StringDecoder.GetString(102555349)].MinimumWidth=50;
         dataGridView.Columns[StringDecoder.GetString(102555330)].MinimumWidth=300;
         // Sorting is turned off so the four rows keep their fixed order when a header is clicked.
-        foreach(object column in dataGridView.Columns)
+        foreach(DataGridViewColumn column in dataGridView.Columns)
         {
-            ((DataGridViewColumn)column).SortMode=DataGridViewColumnSortMode.NotSortable;
+            column.SortMode=DataGridViewColumnSortMode.NotSortable;
         }
         Assembly assembly=Assembly.GetExecutingAssembly();
-        {
-            // Each attribute cast yields null when the assembly lacks that attribute, and the row
-            // below then throws on the property read.
-            AssemblyFileVersionAttribute fileVersion=(AssemblyFileVersionAttribute)Attribute.GetCustomAttribute(assembly,typeof(AssemblyFileVersionAttribute));
-            {
-                AssemblyCompanyAttribute company=(AssemblyCompanyAttribute)Attribute.GetCustomAttribute(assembly,typeof(AssemblyCompanyAttribute));
-                {
-                    AssemblyProductAttribute product=(AssemblyProductAttribute)Attribute.GetCustomAttribute(assembly,typeof(AssemblyProductAttribute));
-                    {
-                        AssemblyCopyrightAttribute copyright=(AssemblyCopyrightAttribute)Attribute.GetCustomAttribute(assembly,typeof(AssemblyCopyrightAttribute));
-                        dataGridView.Rows.Add(new object[] {StringDecoder.GetString(102555342),fileVersion.Version});
-                        dataGridView.Rows.Add(new object[] {StringDecoder.GetString(102555388),company.Company});
-                        dataGridView.Rows.Add(new object[] {StringDecoder.GetString(102555370),product.Product});
-                        dataGridView.Rows.Add(new object[] {StringDecoder.GetString(102555288),copyright.Copyright});
-                    }
-                }
-            }
-        }
+        // Each attribute cast yields null when the assembly lacks that attribute, and the row
+        // below then throws on the property read.
+        AssemblyFileVersionAttribute fileVersion=(AssemblyFileVersionAttribute)Attribute.GetCustomAttribute(assembly,typeof(AssemblyFileVersionAttribute));
+        AssemblyCompanyAttribute company=(AssemblyCompanyAttribute)Attribute.GetCustomAttribute(assembly,typeof(AssemblyCompanyAttribute));
+        AssemblyProductAttribute product=(AssemblyProductAttribute)Attribute.GetCustomAttribute(assembly,typeof(AssemblyProductAttribute));
+        AssemblyCopyrightAttribute copyright=(AssemblyCopyrightAttribute)Attribute.GetCustomAttribute(assembly,typeof(AssemblyCopyrightAttribute));
+        dataGridView.Rows.Add(new object[] {StringDecoder.GetString(102555342),fileVersion.Version});
+        dataGridView.Rows.Add(new object[] {StringDecoder.GetString(102555388),company.Company});
+        dataGridView.Rows.Add(new object[] {StringDecoder.GetString(102555370),product.Product});
+        dataGridView.Rows.Add(new object[] {StringDecoder.GetString(102555288),copyright.Copyright});
     }
     private void closeButton_Click(object sender, EventArgs e)
     {
@@ -147,7 +139,7 @@ static class Program
         }
         finally
         {
-            ((IDisposable)mutex).Dispose();
+            mutex.Dispose();
         }
     }
 }
