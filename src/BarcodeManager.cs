@@ -209,8 +209,8 @@ public sealed class BarcodeManager
             .Select(c =>{int digit;
                 if(!int.TryParse(c.ToString(),out digit))
                 {return 0;}return digit;}).Sum();
-            // For 0000001: oddSum 0, evenSum 1, total 1, remainder 1, check digit (10-1)%10 = 9...
-            // here position 6 is even, so total is 3 and the digit is 7.
+            // For 0000001 the 1 stands at position 6, which is even and weighs 3: the total is 3 and
+            // the check digit 7.
             int remainder=(oddSum*3+evenSum)%10;
             // The outer %10 turns a remainder of 0 into check digit 0 instead of 10.
             return((10-remainder)%10).ToString();
