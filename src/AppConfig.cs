@@ -26,7 +26,7 @@ public sealed class AppConfig
         /// <summary>
         ///  인스톨러 파일이 있는 폴더
         /// </summary>
-        public static readonly string LogDirectory=Path.Combine
+        public static readonly string ExportDirectory=Path.Combine
         (BaseDirectory,StringDecoder.GetString(102554741));
         /// <summary>
         ///  리스트 및 결과물이 있는 폴더
@@ -51,7 +51,7 @@ public sealed class AppConfig
         /// <summary>
         ///  배포 폴더
         /// </summary>
-        public static readonly string ExportDirectory=Path.Combine
+        public static readonly string LogDirectory=Path.Combine
         (BaseDirectory,StringDecoder.GetString(102554680));
         /// <summary>
         ///  대한 변경 이력이 저장되는 폴더

@@ -41,8 +41,8 @@ sealed class AppLogger
         // methods then throw inside their own catch and the entry is dropped.
         try
         {
-            string NONDEBUG_LOGGING_FILE = Path.Combine(AppConfig.DirectoryPaths.ExportDirectory, StringDecoder.GetString(102553838));
-            string LOGGING_BACKUP_FILE = Path.Combine(AppConfig.DirectoryPaths.ExportDirectory, StringDecoder.GetString(102553728));
+            string NONDEBUG_LOGGING_FILE = Path.Combine(AppConfig.DirectoryPaths.LogDirectory, StringDecoder.GetString(102553838));
+            string LOGGING_BACKUP_FILE = Path.Combine(AppConfig.DirectoryPaths.LogDirectory, StringDecoder.GetString(102553728));
             var config = new NLog.Config.LoggingConfiguration();
 
             // The file rolls over at 1048576 bytes (1 MiB), archives are named by date, and at
@@ -79,7 +79,7 @@ sealed class AppLogger
         {
             try
             {
-                // The configuration is rebuilt before every write, so a change to the export
+                // The configuration is rebuilt before every write, so a change to the log
                 // directory takes effect on the next entry.
                 LoggerSet();
 

@@ -58,13 +58,13 @@ public sealed class BarcodeForm : System.Windows.Forms.Form
 		{
 			if (HasCheckedRows())
 			{
-				if (!Directory.Exists(AppConfig.DirectoryPaths.LogDirectory))
+				if (!Directory.Exists(AppConfig.DirectoryPaths.ExportDirectory))
 				{
-					Directory.CreateDirectory(AppConfig.DirectoryPaths.LogDirectory);
+					Directory.CreateDirectory(AppConfig.DirectoryPaths.ExportDirectory);
 				}
 				using (OpenFileDialog openFileDialog = new OpenFileDialog())
 				{
-					openFileDialog.InitialDirectory = AppConfig.DirectoryPaths.LogDirectory;
+					openFileDialog.InitialDirectory = AppConfig.DirectoryPaths.ExportDirectory;
 					openFileDialog.FileName = StringDecoder.GetString(102555114);
 					openFileDialog.Filter = StringDecoder.GetString(102555036);
 					// The dialog serves as a folder picker, so the typed file name need not exist.

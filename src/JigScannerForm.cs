@@ -555,9 +555,9 @@ public sealed class JigScannerForm : Form
             {
                 Directory.CreateDirectory(AppConfig.DirectoryPaths.TempDirectory);
             }
-            if (!Directory.Exists(AppConfig.DirectoryPaths.LogDirectory))
+            if (!Directory.Exists(AppConfig.DirectoryPaths.ExportDirectory))
             {
-                Directory.CreateDirectory(AppConfig.DirectoryPaths.LogDirectory);
+                Directory.CreateDirectory(AppConfig.DirectoryPaths.ExportDirectory);
             }
             if (!Directory.Exists(AppConfig.DirectoryPaths.DataDirectory))
             {
